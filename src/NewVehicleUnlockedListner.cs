@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class NewVehicleUnlockedListner : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	public void OnClickCross(){
+		// Restores the previous state before destroying the notice, so the caller resumes where it
+		// was.
+		SingeltonBase<GameManager>.Instance.ChangeState(SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+		Destroy(this.gameObject);
+	}
+}
