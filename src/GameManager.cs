@@ -332,17 +332,17 @@ public class GameManager : SingeltonBase<GameManager>
 						UserPrefs.Save();
 						break;
 					case GameState.UNLOCKMODES:
-						if((Constants.GAME_MODE)UnlockModesEventListner.mode == Constants.GAME_MODE.TIME_ATTACK)
+						if((Constants.GAME_MODE)UnlockModesEventListner.mode == Constants.GAME_MODE.FREE || UnlockModesEventListner.mode == Constants.GAME_MODE.KIDS)
 						{
 							UserPrefs.modesUnlockArray[1] = true;
 						}
 						
-						if((Constants.GAME_MODE)UnlockModesEventListner.mode == Constants.GAME_MODE.OUT_OF_FUEL)
+						if((Constants.GAME_MODE)UnlockModesEventListner.mode == Constants.GAME_MODE.FUN)
 						{
 							UserPrefs.modesUnlockArray[2] = true;
 						}
 						
-						if((Constants.GAME_MODE)UnlockModesEventListner.mode == Constants.GAME_MODE.ARCADE)
+						if((Constants.GAME_MODE)UnlockModesEventListner.mode == Constants.GAME_MODE.INVINCIBLE)
 						{
 							UserPrefs.modesUnlockArray[3] = true;
 						}

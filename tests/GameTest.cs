@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The scripts share statics and the console: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the game as the example does: a fresh engine, a new player's PlayerPrefs file,
+/// MenusScene loaded. It fails if a script threw on the way.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	readonly StringWriter output = new StringWriter();
+	readonly TextWriter console = Console.Out;
+	readonly string prefsFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
+
+	protected GameTest()
+	{
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
+		Console.SetOut(output);
+		Host.Start();
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(console);
+		File.Delete(prefsFile);
+		Assert.Empty(Engine.errors);
+	}
+
+	/// <summary>What was printed since the last call.</summary>
+	protected string Printed()
+	{
+		string text = output.ToString();
+		output.GetStringBuilder().Clear();
+		return text;
+	}
+
+	protected static void Tap(params string[] lines)
+	{
+		foreach (string line in lines)
+			Host.Run(line);
+	}
+
+	/// <summary>Quits (the device keeps its storage) and launches again.</summary>
+	protected void Restart()
+	{
+		PlayerPrefs.Save();
+		Host.Start();
+	}
+
+	protected static GameManager Game { get { return SingeltonBase<GameManager>.Instance; } }
+	protected static GameManager.GameState State { get { return Game.GetCurrentGameState(); } }
+	protected static bool Shown(string name) { return GameObject.Find(name) != null; }
+	protected static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponentInChildren<T>(); }
+	protected static string Text(string name) { return Find<UILabel>(name).text; }
+
+	/// <summary>From the main menu into a level of the current episode, clock running.</summary>
+	protected static HUDMenuEventListner PlayLevel(int level)
+	{
+		Tap("Menus Play", "Menus NormalModeClicked", level + " OnClick", "wait 1", "Hud OnClickOKTutorial");
+		return Find<HUDMenuEventListner>("Hud");
+	}
+}
