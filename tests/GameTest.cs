@@ -57,6 +57,16 @@ public abstract class GameTest : IDisposable
 	protected static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponentInChildren<T>(); }
 	protected static string Text(string name) { return Find<UILabel>(name).text; }
 
+	/// <summary>A child of an active object, active or not.</summary>
+	protected static GameObject Child(string parent, string name)
+	{
+		Transform t = GameObject.Find(parent).transform;
+		for (int i = 0; i < t.childCount; i++)
+			if (t.GetChild(i).name == name)
+				return t.GetChild(i).gameObject;
+		return null;
+	}
+
 	/// <summary>From the main menu into a level of the current episode, clock running.</summary>
 	protected static HUDMenuEventListner PlayLevel(int level)
 	{
