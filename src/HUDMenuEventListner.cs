@@ -224,7 +224,7 @@ public class HUDMenuEventListner : MonoBehaviour {
         }
 
         // Shows minutes and seconds. For example, 125 seconds is shown as "2 : 05".
-        timerLabel.text = string.Format("{0:0} : {1:00}", Mathf.Floor(time / 60), (time % 60));
+        timerLabel.text = string.Format("{0:0} : {1:00}", Mathf.Floor(time / 60), Mathf.Floor(time % 60));
 
         // count ensures the out-of-time handler fires only once per run.
         if (time <= 0 && count == 1 && WheelControllerGenericNew.isLevelFinished == false) {
@@ -388,6 +388,9 @@ public class HUDMenuEventListner : MonoBehaviour {
         WheelControllerGenericNew.curStatus.isHazard = !WheelControllerGenericNew.curStatus.isHazard;
         btnhazardOn.SetActive(WheelControllerGenericNew.curStatus.isHazard);
         btnhazardOff.SetActive(!WheelControllerGenericNew.curStatus.isHazard);
+        if (WheelControllerGenericNew.curStatus.isHazard) {
+            StartCoroutine(hazardson());
+        }
     }
 
     // This function will be triggered upon head light on/off
@@ -434,6 +437,8 @@ public class HUDMenuEventListner : MonoBehaviour {
         if (!leftindi) {
             WheelControllerGenericNew.curStatus.indi = -1;
             WheelControllerGenericNew.curStatus.lastIndi = -1;
+            StartCoroutine(indiLefton());
+            StartCoroutine(leftIndiOn());
         }
         else {
             WheelControllerGenericNew.curStatus.indi = 0;
@@ -457,6 +462,8 @@ public class HUDMenuEventListner : MonoBehaviour {
         if (!rightindi) {
             WheelControllerGenericNew.curStatus.indi = 1;
             WheelControllerGenericNew.curStatus.lastIndi = 1;
+            StartCoroutine(indirighton());
+            StartCoroutine(rightIndiOn());
         }
         else {
             WheelControllerGenericNew.curStatus.indi = 0;

@@ -20,6 +20,7 @@ public abstract class GameTest : IDisposable
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
 		Console.SetOut(output);
+		HUDMenuEventListner.leftindi = HUDMenuEventListner.rightindi = false;
 		Host.Start();
 	}
 
@@ -67,10 +68,18 @@ public abstract class GameTest : IDisposable
 		return null;
 	}
 
-	/// <summary>From the main menu into a level of the current episode, clock running.</summary>
+	/// <summary>From the main menu into a level of the current episode, the tutorial up.</summary>
+	protected static HUDMenuEventListner EnterLevel(int level)
+	{
+		Tap("Menus Play", "Menus NormalModeClicked", level + " OnClick", "wait 1");
+		return Find<HUDMenuEventListner>("Hud");
+	}
+
+	/// <summary>Into a level with the tutorial dismissed, so the clock runs.</summary>
 	protected static HUDMenuEventListner PlayLevel(int level)
 	{
-		Tap("Menus Play", "Menus NormalModeClicked", level + " OnClick", "wait 1", "Hud OnClickOKTutorial");
-		return Find<HUDMenuEventListner>("Hud");
+		HUDMenuEventListner hud = EnterLevel(level);
+		Tap("Hud OnClickOKTutorial");
+		return hud;
 	}
 }

@@ -207,6 +207,7 @@ namespace UnityEngine
 					Kill(go);
 			Action build = scenes.First(s => s.Key == load.sceneName).Value;
 			Build(() => { build(); return 0; });
+			Application.loadedLevelName = load.sceneName;
 			load.isDone = true;
 		}
 
@@ -376,6 +377,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
+		public static string loadedLevelName { get; internal set; }
 		/// <summary>Loads in the next frame, after the pending Starts.</summary>
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
 		public static void LoadLevel(int index) { Engine.RequestLoad(Engine.SceneName(index)); }
