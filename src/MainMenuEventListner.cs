@@ -22,6 +22,7 @@ public class MainMenuEventListner : MonoBehaviour
 	
 	void Start () 
 	{
+		RefreshStatus();
 	}	
 	
 	void Awake()
