@@ -286,8 +286,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static object Call(Behaviour b, string name) { return Send(b, name); }
-
 		static MethodInfo FindMethod(Type type, string name, object value)
 		{
 			for (Type t = type; t != typeof(MonoBehaviour) && t != typeof(Behaviour); t = t.BaseType)

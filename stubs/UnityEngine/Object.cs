@@ -171,7 +171,7 @@ namespace UnityEngine
 	{
 		/// <summary>Runs the routine up to its first yield now, the rest from the frame loop.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine((IEnumerator)Engine.Call(this, methodName)); }
+		public Coroutine StartCoroutine(string methodName) { return StartCoroutine((IEnumerator)Engine.Send(this, methodName)); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 
