@@ -220,7 +220,7 @@ public class HUDMenuEventListner : MonoBehaviour {
         // The clock only runs once the tutorial has been dismissed.
         if (UserPrefs.isTutorialShown) {
             if (time > 0)
-                time = time - Time.deltaTime;
+                time = Mathf.Max(time - Time.deltaTime, 0);
         }
 
         // Shows minutes and seconds. For example, 125 seconds is shown as "2 : 05".

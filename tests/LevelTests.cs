@@ -63,10 +63,11 @@ public class LevelTests : GameTest
 		Assert.True(Shown("Star1") && !Shown("Star2"));
 		Assert.Equal(50, UserPrefs.timeBonus);
 
-		hud.time = 0.1f;
+		hud.time = 0.05f;
 		Printed();
 		Tap("wait 1", "wait 1");
 		Assert.Equal(State_.LEVELOUTOFTIME, State);
+		Assert.Equal("0 : 00", Text("Timer"));
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(Printed(), "plays LevelFail"));
 	}
 
