@@ -363,7 +363,7 @@ public class HUDMenuEventListner : MonoBehaviour {
         if (WheelControllerGenericNew.curStatus.engine == false) {
             isBrakePressed = true;
             if (WheelControllerGenericNew.curStatus.isWiper) {
-                WheelControllerGenericNew.curStatus.isWiper = !WheelControllerGenericNew.curStatus.isWiper;
+                onClickWiper();
             }
         }
         else {

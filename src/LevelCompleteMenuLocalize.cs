@@ -93,11 +93,11 @@ public class LevelCompleteMenuLocalize : MonoBehaviour {
 		timeBonusCash.text = UserPrefs.timeBonus.ToString();
 		// The reward table is indexed by stars minus one, so 0 stars would index -1 and throw;
 		// stars must be 1 to 3 here.
-		levelCompleteCash.text = Constants.LEVELCOMPLETEREWARD[UserPrefs.starsAgainstLevel[UserPrefs.currentEpisode-1,UserPrefs.currentLevel-1] - 1].ToString();
+		levelCompleteCash.text = Constants.LEVELCOMPLETEREWARD[UserPrefs.starsForCurrentLevel - 1].ToString();
 		// Total is the star reward plus the time bonus, e.g. reward 100 and bonus 25 gives 125.
-		totalCash.text = (Constants.LEVELCOMPLETEREWARD[UserPrefs.starsAgainstLevel[UserPrefs.currentEpisode-1,UserPrefs.currentLevel-1] - 1] + UserPrefs.timeBonus).ToString();
+		totalCash.text = (Constants.LEVELCOMPLETEREWARD[UserPrefs.starsForCurrentLevel - 1] + UserPrefs.timeBonus).ToString();
 		// Coins are added every time Start runs, then saved, so reopening this screen pays again.
-		SingeltonBase<GameManager>.Instance.AddCoins(Constants.LEVELCOMPLETEREWARD[UserPrefs.starsAgainstLevel[UserPrefs.currentEpisode-1,UserPrefs.currentLevel-1] - 1] + UserPrefs.timeBonus);
+		SingeltonBase<GameManager>.Instance.AddCoins(Constants.LEVELCOMPLETEREWARD[UserPrefs.starsForCurrentLevel - 1] + UserPrefs.timeBonus);
 		UserPrefs.Save();
 		
 	}

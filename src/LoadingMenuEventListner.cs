@@ -90,11 +90,18 @@ public class LoadingMenuEventListner : MonoBehaviour
     }
 
     /// <summary>
-    /// This path destroys the object without the audio restore that OnSceneLoaded performs.
+    /// Destroying the object stops OnSceneLoaded, so this path restores audio itself.
     /// </summary>
     public void OnTouchToStartPress()
     {
 		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.GAMEPLAY);
+		if (UserPrefs.isAudioDisabled)
+		{
+			UserPrefs.isSound = true;
+			UserPrefs.isMusic = true;
+			UserPrefs.isAudioDisabled = false;
+			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
+		}
 		Destroy(this.gameObject);
     }
 

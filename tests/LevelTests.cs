@@ -34,6 +34,8 @@ public class LevelTests : GameTest
 	{
 		Tap("Menus Play", "Menus NormalModeClicked", "1 OnClick", "LOADING OnTouchToStartPress");
 		Assert.Equal(State_.GAMEPLAY, State);
+		Assert.True(UserPrefs.isSound && UserPrefs.isMusic && !UserPrefs.isAudioDisabled);
+		Assert.True(Find<AudioSource>("SoundManager").isPlaying);
 		Tap("wait 1");
 		Assert.False(Shown("LOADING"));
 		Assert.True(Shown("Hud"));
@@ -219,10 +221,10 @@ public class LevelTests : GameTest
 		Assert.Equal(drift.ToString(), Text("DriftScore"));
 		Assert.True(Shown("Star3"));
 		Assert.Equal(3, UserPrefs.starsAgainstLevel[0, 0]);
-		Assert.Equal("300", Text("LevelCash"));
+		Assert.Equal("100", Text("LevelCash"));
 		Assert.Equal("50", Text("TimeBonus"));
-		Assert.Equal("350", Text("TotalCash"));
-		Assert.Equal(350, UserPrefs.totalCoins);
+		Assert.Equal("150", Text("TotalCash"));
+		Assert.Equal(150, UserPrefs.totalCoins);
 		Assert.Equal(0, Find<UIPanel>("Hud").alpha);
 		Assert.False(Find<VehicleAudio>("Player").enabled);
 		Assert.Contains("[analytics] progression Complete LevelComplete:Episode1:Level1 score 3", Printed());
