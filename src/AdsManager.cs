@@ -7,7 +7,7 @@ public class AdsManager : SingeltonBase<AdsManager>
 {
 	public void DisplayAd()
 	{
-		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() == GameManager.GameState.SHOWAD && !UserPrefs.isIgnoreAds)
+		if (GameManager.Instance.GetCurrentGameState() == GameManager.GameState.SHOWAD && !UserPrefs.isIgnoreAds)
 			Interstitial.Show();
 	}
 }

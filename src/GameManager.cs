@@ -289,7 +289,7 @@ public class GameManager : SingeltonBase<GameManager>
 				{
 					GAManager.Instance.LogDesignEvent("RewardedVideos:Success");
 					
-					switch(SingeltonBase<GameManager>.Instance.GetCurrentGameState()){
+					switch(GameManager.Instance.GetCurrentGameState()){
 					case GameState.FREECOINS:
 						UserPrefs.totalCoins += Constants.rewardedCashAmount;
 						
@@ -327,7 +327,7 @@ public class GameManager : SingeltonBase<GameManager>
 							player.GetComponent<WheelControllerGenericNew>().addPhysics();
 						}
 						
-						SingeltonBase<GameManager>.Instance.AddTime(90);
+						GameManager.Instance.AddTime(90);
 
 						UserPrefs.Save();
 						break;
@@ -360,7 +360,7 @@ public class GameManager : SingeltonBase<GameManager>
 			}
 			
 			if(GetCurrentGameState() != GameState.GAMEPLAY)
-				SingeltonBase<GameManager>.Instance.ChangeState(SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+				GameManager.Instance.ChangeState(GameManager.Instance.GetPreviousGameState());
 
 	}
 

@@ -142,7 +142,7 @@ public class HUDMenuEventListner : MonoBehaviour {
     }
 
     private void Start() {
-        SingeltonBase<GAManager>.Instance.LogProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Start,
+        GAManager.Instance.LogProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Start,
             "LevelStart", "Episode" + UserPrefs.currentEpisode, "Level" + UserPrefs.currentLevel, 0);
 
         // Get the latest screen orientation
@@ -355,7 +355,7 @@ public class HUDMenuEventListner : MonoBehaviour {
         btnengineOn.SetActive(WheelControllerGenericNew.curStatus.engine);
 
         if (WheelControllerGenericNew.curStatus.engine) {
-            SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.VEHICLESTARTSOUND);
+            GameManager.Instance.ChangeState(GameManager.SoundState.VEHICLESTARTSOUND);
         }
 
         // Switching the engine off holds the brake on and turns the wipers off. Switching it on
@@ -373,7 +373,7 @@ public class HUDMenuEventListner : MonoBehaviour {
 
     // This function will be triggered upon horn button click
     public void onClickHorn() {
-        SingeltonBase<SoundManager>.Instance.CarHorn();
+        SoundManager.Instance.CarHorn();
     }
 
     // This function will be triggered upon wiper on/off
@@ -480,18 +480,18 @@ public class HUDMenuEventListner : MonoBehaviour {
 
     // This function will be triggered upon pause button click
     public void onClickPauseButton() {
-        if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
+        if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
             return;
         }
 
         // The game is frozen through timeScale. ClosTut and AddTime set timeScale back to 1.
         Time.timeScale = 0;
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.PAUSED);
+        GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.PAUSED);
     }
 
     // This function will be triggered upon camera button click
     public void onClickCameraButton() {
-        if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
+        if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
             return;
         }
 
@@ -517,7 +517,7 @@ public class HUDMenuEventListner : MonoBehaviour {
 
     // This function will be triggered upon pointer down for accelerating when arrow is pressed/clicked
     public void onPressAccelerateForward(bool isDown) {
-        if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
+        if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
             return;
         }
 
@@ -540,7 +540,7 @@ public class HUDMenuEventListner : MonoBehaviour {
 
     // This function will be triggered upon pointer down for back accelerating when arrow is pressed/clicked
     public void onPressAccelerateBack(bool isDown) {
-        if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
+        if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
             return;
         }
 
@@ -554,7 +554,7 @@ public class HUDMenuEventListner : MonoBehaviour {
 
     // This function will be triggered upon pointer down for braking when arrow is pressed/clicked
     public void onPressBrake(bool isDown) {
-        if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
+        if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
             return;
         }
 
@@ -570,7 +570,7 @@ public class HUDMenuEventListner : MonoBehaviour {
 
     // This function will be triggered upon pointer down for turn left when arrow is pressed/clicked
     public void onPressTurnLeft(bool isDown) {
-        if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
+        if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
             return;
         }
         isLeft = true;
@@ -587,7 +587,7 @@ public class HUDMenuEventListner : MonoBehaviour {
 
     // This function will be triggered upon pointer down for turning right when arrow is pressed/clicked
     public void onPressTurnRight(bool isDown) {
-        if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
+        if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
             return;
         }
 
@@ -611,7 +611,7 @@ public class HUDMenuEventListner : MonoBehaviour {
 
     // This function will be triggered upon respawning the vehicle only on death
     public void onPressRespawn(bool isDown) {
-        if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
+        if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY) {
             return;
         }
 

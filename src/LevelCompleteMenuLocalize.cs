@@ -24,7 +24,7 @@ public class LevelCompleteMenuLocalize : MonoBehaviour {
 	/// </summary>
 	void OnDestroy(){
 		
-		SingeltonBase<SubMenusManager>.Instance.EnableHud();
+		SubMenusManager.Instance.EnableHud();
 		// isSoundChanged is never set true in this class, so this branch only runs if something
 		// else sets it.
 		if(isSoundChanged){
@@ -33,13 +33,13 @@ public class LevelCompleteMenuLocalize : MonoBehaviour {
 		}
 		
 		if(UserPrefs.isSound == true)
-			SingeltonBase<SoundManager>.Instance.GetComponent<AudioSource>().Play();
+			SoundManager.Instance.GetComponent<AudioSource>().Play();
 		
 	}
 	
 	void Start () {
-		SingeltonBase<SoundManager>.Instance.DisableEddyAudio();
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.APPLAUSESOUND);
+		SoundManager.Instance.DisableEddyAudio();
+		GameManager.Instance.ChangeState(GameManager.SoundState.APPLAUSESOUND);
 		// Level 6 is treated as the last level of an episode: only the home button that does not
 		// advance within the episode is shown.
 		if(UserPrefs.currentLevel == 6){
@@ -86,9 +86,9 @@ public class LevelCompleteMenuLocalize : MonoBehaviour {
 		}
 		
 		// send stats
-		SingeltonBase<GAManager>.Instance.LogProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Complete,"LevelComplete", ("Episode" + UserPrefs.currentEpisode), ("Level" + UserPrefs.currentLevel), UserPrefs.starsAgainstLevel[UserPrefs.currentEpisode-1,UserPrefs.currentLevel-1]);
+		GAManager.Instance.LogProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Complete,"LevelComplete", ("Episode" + UserPrefs.currentEpisode), ("Level" + UserPrefs.currentLevel), UserPrefs.starsAgainstLevel[UserPrefs.currentEpisode-1,UserPrefs.currentLevel-1]);
 		
-		SingeltonBase<SubMenusManager>.Instance.DisableHud();
+		SubMenusManager.Instance.DisableHud();
 		totaldriftScore.text = FindObjectOfType<HUDMenuEventListner>().finishScore.ToString();
 		timeBonusCash.text = UserPrefs.timeBonus.ToString();
 		// The reward table is indexed by stars minus one, so 0 stars would index -1 and throw;
@@ -97,7 +97,7 @@ public class LevelCompleteMenuLocalize : MonoBehaviour {
 		// Total is the star reward plus the time bonus, e.g. reward 100 and bonus 25 gives 125.
 		totalCash.text = (Constants.LEVELCOMPLETEREWARD[UserPrefs.starsForCurrentLevel - 1] + UserPrefs.timeBonus).ToString();
 		// Coins are added every time Start runs, then saved, so reopening this screen pays again.
-		SingeltonBase<GameManager>.Instance.AddCoins(Constants.LEVELCOMPLETEREWARD[UserPrefs.starsForCurrentLevel - 1] + UserPrefs.timeBonus);
+		GameManager.Instance.AddCoins(Constants.LEVELCOMPLETEREWARD[UserPrefs.starsForCurrentLevel - 1] + UserPrefs.timeBonus);
 		UserPrefs.Save();
 		
 	}
@@ -111,9 +111,9 @@ public class LevelCompleteMenuLocalize : MonoBehaviour {
 			UserPrefs.currentEpisode = 2;
 			UserPrefs.currentLevel =1;
 		}
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.SHOWAD);
-		SingeltonBase<SoundManager>.Instance.StopLevelCompleteSound();
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOADING);
+		GameManager.Instance.ChangeState(GameManager.GameState.SHOWAD);
+		SoundManager.Instance.StopLevelCompleteSound();
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOADING);
 		
 		StartCoroutine(SingeltonBase<MenuManager>.Instance.LoadScene(1));
 
@@ -130,17 +130,17 @@ public class LevelCompleteMenuLocalize : MonoBehaviour {
 			UserPrefs.currentEpisode = 2;
 			UserPrefs.currentLevel =1;
 		}
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.SHOWAD);
-		SingeltonBase<SoundManager>.Instance.StopLevelCompleteSound();
-		SingeltonBase<SubMenusManager>.Instance.DestroyHud();
+		GameManager.Instance.ChangeState(GameManager.GameState.SHOWAD);
+		SoundManager.Instance.StopLevelCompleteSound();
+		SubMenusManager.Instance.DestroyHud();
 		Resources.UnloadUnusedAssets();
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.GAMEPLAYEXIT);
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
+		GameManager.Instance.ChangeState(GameManager.GameState.GAMEPLAYEXIT);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
 	}
 	
 	public void bttnTweetPressed()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.TWEETDAILOG);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.TWEETDAILOG);
 	}
 	
 	void playAnimationOnLabels(){
@@ -150,16 +150,16 @@ public class LevelCompleteMenuLocalize : MonoBehaviour {
 	
 	public void bttnRetry()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.SHOWAD);
+		GameManager.Instance.ChangeState(GameManager.GameState.SHOWAD);
 	
 		UserPrefs.Save();
 		
 		// Time scale is reset before loading, in case gameplay was paused at 0.
 		Time.timeScale = 1;
 		Resources.UnloadUnusedAssets();
-		SingeltonBase<SubMenusManager>.Instance.DestroyHud();
+		SubMenusManager.Instance.DestroyHud();
 		Resources.UnloadUnusedAssets();
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOADING);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOADING);
 		StartCoroutine(SingeltonBase<MenuManager>.Instance.LoadScene(1));
 	}
 }

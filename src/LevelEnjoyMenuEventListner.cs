@@ -8,7 +8,7 @@ public class LevelEnjoyMenuEventListner : MonoBehaviour {
 	private UIPanel hudPanel;
 	// Use this for initialization
 	void Start () {
-		SingeltonBase<SubMenusManager>.Instance.DisableHud();
+		SubMenusManager.Instance.DisableHud();
 	}
 	// Update is called once per frame
 	void Update () {
@@ -17,14 +17,14 @@ public class LevelEnjoyMenuEventListner : MonoBehaviour {
 	
 	public void onClickYes()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.RATEUS);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.RATEUS);
 	}
 	
 	public void onClickNo(){
 		// The flag is set before returning to the previous state, so the prompt is not shown
 		// again.
 		UserPrefs.RateUsNeverClicked = true;
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState());
 	}
 		
 }

@@ -63,15 +63,15 @@ public class LevelSelectionMenuListnerNew : MonoBehaviour {
             CurrentLevelClicked = int.Parse(gameObject.name);
             if (UserPrefs.unlockLevelsArrays[UserPrefs.currentEpisode - 1] >= int.Parse(gameObject.name)) {
                 UserPrefs.currentLevel = int.Parse(gameObject.name);
-                SingeltonBase<GAManager>.Instance.LogDesignEvent("LevelSelectionMenu:Level" + UserPrefs.currentLevel + ":Selected");
-                SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
+                GAManager.Instance.LogDesignEvent("LevelSelectionMenu:Level" + UserPrefs.currentLevel + ":Selected");
+                GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
                 SingeltonBase<MenuManager>.Instance.SwitchNextMenu();
             }
             else if (CurrentLevelClicked - 1 == UserPrefs.unlockLevelsArrays[UserPrefs.currentEpisode - 1]) {
-                SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOCKEDLEVELUNLOCK);
+                GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOCKEDLEVELUNLOCK);
             }
             else {
-                SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELNOTUNLOCKED);
+                GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELNOTUNLOCKED);
             }
         }
     }

@@ -37,15 +37,15 @@ public class LevelSettingsMenuEventListner : MonoBehaviour
 
     public void ShowShopMenu()
     {
-        SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:Shop");
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
+        GAManager.Instance.LogDesignEvent("MainMenu:Shop");
+        GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
     }
 
     public void HideMenu()
     {
         UserPrefs.SettingsMenuEnabled = false;
         Resources.UnloadUnusedAssets();
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
+        GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
     }
 
     public void ChangeControlToSteer()
@@ -53,21 +53,21 @@ public class LevelSettingsMenuEventListner : MonoBehaviour
         // accelerometerFactor selects the control scheme: 0 is steer, 1 is tilt and 2 is touch.
         // InitializeControls reads these same three values.
         UserPrefs.accelerometerFactor = 0;
-        SingeltonBase<GAManager>.Instance.LogDesignEvent("SettingsMenu:Controls:Steer");
+        GAManager.Instance.LogDesignEvent("SettingsMenu:Controls:Steer");
         InitializeControls();
     }
 
     public void ChangeControlToTilt()
     {
         UserPrefs.accelerometerFactor = 1;
-        SingeltonBase<GAManager>.Instance.LogDesignEvent("SettingsMenu:Controls:Tilt");
+        GAManager.Instance.LogDesignEvent("SettingsMenu:Controls:Tilt");
         InitializeControls();
     }
 
     public void ChangeControlToTouch()
     {
         UserPrefs.accelerometerFactor = 2;
-        SingeltonBase<GAManager>.Instance.LogDesignEvent("SettingsMenu:Controls:Touch");
+        GAManager.Instance.LogDesignEvent("SettingsMenu:Controls:Touch");
         InitializeControls();
     }
 
@@ -79,14 +79,14 @@ public class LevelSettingsMenuEventListner : MonoBehaviour
     {
         if (UserPrefs.isSound)
         {
-            SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.MUTESOUND);
+            GameManager.Instance.ChangeState(GameManager.SoundState.MUTESOUND);
             soundBtn.GetComponent<UIPlaySound>().enabled = true;
             UserPrefs.isSound = false;
             soundBtn.GetComponentInChildren<UISprite>().spriteName = "of";
         }
         else
         {
-            SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
+            GameManager.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
             UserPrefs.isSound = true;
             soundBtn.GetComponent<UIPlaySound>().enabled = false;
             soundBtn.GetComponentInChildren<UISprite>().spriteName = "on";

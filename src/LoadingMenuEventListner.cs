@@ -30,7 +30,7 @@ public class LoadingMenuEventListner : MonoBehaviour
 	void Start () 
 	{
         UserPrefs.isloading = true;
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.MUTESOUND);
+		GameManager.Instance.ChangeState(GameManager.SoundState.MUTESOUND);
 		// The object has to survive the scene switch so that its coroutine can finish and restore
 		// audio after the load.
 		DontDestroyOnLoad(this.gameObject);
@@ -78,13 +78,13 @@ public class LoadingMenuEventListner : MonoBehaviour
     {
         // The half-second wait runs before the switch to gameplay and the audio restore.
         yield return new WaitForSeconds(0.5f);
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.GAMEPLAY);
+        GameManager.Instance.ChangeState(GameManager.GameState.GAMEPLAY);
         if (UserPrefs.isAudioDisabled)
         {
             UserPrefs.isSound = true;
             UserPrefs.isMusic = true;
             UserPrefs.isAudioDisabled = false;
-            SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
+            GameManager.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
         }
         Destroy(this.gameObject);
     }
@@ -94,13 +94,13 @@ public class LoadingMenuEventListner : MonoBehaviour
     /// </summary>
     public void OnTouchToStartPress()
     {
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.GAMEPLAY);
+		GameManager.Instance.ChangeState(GameManager.GameState.GAMEPLAY);
 		if (UserPrefs.isAudioDisabled)
 		{
 			UserPrefs.isSound = true;
 			UserPrefs.isMusic = true;
 			UserPrefs.isAudioDisabled = false;
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
+			GameManager.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
 		}
 		Destroy(this.gameObject);
     }

@@ -62,18 +62,18 @@ public class MainMenuEventListner : MonoBehaviour
 	
 	public void Play()
 	{
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:Play");
+		GAManager.Instance.LogDesignEvent("MainMenu:Play");
 		SingeltonBase<MenuManager>.Instance.SwitchNextMenu();
         if (UserPrefs.isSound)
         {
-            SingeltonBase<SoundManager>.Instance.gamePlayEffectsSource.PlayOneShot(SingeltonBase<SoundManager>.Instance.buttonClickSound);
+            SoundManager.Instance.gamePlayEffectsSource.PlayOneShot(SoundManager.Instance.buttonClickSound);
         }
 	}
 	
 	public void ShowSettings()
 	{
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:Settings");
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSETTINGS);	
+		GAManager.Instance.LogDesignEvent("MainMenu:Settings");
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSETTINGS);	
 	}
 	
 	/// <summary>
@@ -92,12 +92,12 @@ public class MainMenuEventListner : MonoBehaviour
 	
 	public void ShowShopMenu()
 	{
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:Shop");
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
+		GAManager.Instance.LogDesignEvent("MainMenu:Shop");
+        GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 	}
     public void MoreGames()
     {
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:MoreGames");
+		GAManager.Instance.LogDesignEvent("MainMenu:MoreGames");
         // The Amazon build opens the Amazon store scheme. Other builds open the Android market
         // search.
         if (UserPrefs.isAmazonBuild)
@@ -111,23 +111,23 @@ public class MainMenuEventListner : MonoBehaviour
     }
     public void Fb()
     {
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:Facebook");
+		GAManager.Instance.LogDesignEvent("MainMenu:Facebook");
         Application.OpenURL("http://www.facebook.com/000000000000000");
     }
     public void Tweet()
     {
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:Twitter");
+		GAManager.Instance.LogDesignEvent("MainMenu:Twitter");
         Application.OpenURL("http://www.twitter.com/Brilaro");
     }
 	
     public void NormalModeClicked()
     {
 		Constants.GameMode = Constants.GAME_MODE.NORMAL;
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:NormalMode");
+		GAManager.Instance.LogDesignEvent("MainMenu:NormalMode");
 		SingeltonBase<MenuManager>.Instance.SwitchNextMenu();
         if (UserPrefs.isSound)
         {
-            SingeltonBase<SoundManager>.Instance.gamePlayEffectsSource.PlayOneShot(SingeltonBase<SoundManager>.Instance.buttonClickSound);
+            SoundManager.Instance.gamePlayEffectsSource.PlayOneShot(SoundManager.Instance.buttonClickSound);
         }
     }
     /// <summary>
@@ -139,16 +139,16 @@ public class MainMenuEventListner : MonoBehaviour
 		if(UserPrefs.modesUnlockArray[2])
 		{
 	        Constants.GameMode = Constants.GAME_MODE.FUN;
-			SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:FunMode");
+			GAManager.Instance.LogDesignEvent("MainMenu:FunMode");
 			SingeltonBase<MenuManager>.Instance.SwitchNextMenu();
 	        if (UserPrefs.isSound)
 	        {
-	            SingeltonBase<SoundManager>.Instance.gamePlayEffectsSource.PlayOneShot(SingeltonBase<SoundManager>.Instance.buttonClickSound);
+	            SoundManager.Instance.gamePlayEffectsSource.PlayOneShot(SoundManager.Instance.buttonClickSound);
 	        }
 		}
 		else
 		{
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.UNLOCKMODES);
+			GameManager.Instance.ChangeState(GameManager.GameState.UNLOCKMODES);
 			UnlockModesEventListner.mode = Constants.GAME_MODE.FUN;
 		}
     }
@@ -157,16 +157,16 @@ public class MainMenuEventListner : MonoBehaviour
 		if(UserPrefs.modesUnlockArray[1])
 		{
         	Constants.GameMode = Constants.GAME_MODE.FREE;
-			SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:FreeMode");
+			GAManager.Instance.LogDesignEvent("MainMenu:FreeMode");
 			SingeltonBase<MenuManager>.Instance.SwitchNextMenu();
 	        if (UserPrefs.isSound)
 	        {
-	            SingeltonBase<SoundManager>.Instance.gamePlayEffectsSource.PlayOneShot(SingeltonBase<SoundManager>.Instance.buttonClickSound);
+	            SoundManager.Instance.gamePlayEffectsSource.PlayOneShot(SoundManager.Instance.buttonClickSound);
 	        }
 		}
 		else
 		{
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.UNLOCKMODES);
+			GameManager.Instance.ChangeState(GameManager.GameState.UNLOCKMODES);
 			UnlockModesEventListner.mode = Constants.GAME_MODE.FREE;
 		}
     }
@@ -178,16 +178,16 @@ public class MainMenuEventListner : MonoBehaviour
 		if(UserPrefs.modesUnlockArray[1])
 		{
         	Constants.GameMode = Constants.GAME_MODE.KIDS;
-			SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:KidsMode");
+			GAManager.Instance.LogDesignEvent("MainMenu:KidsMode");
 			SingeltonBase<MenuManager>.Instance.SwitchNextMenu();
 	        if (UserPrefs.isSound)
 	        {
-	            SingeltonBase<SoundManager>.Instance.gamePlayEffectsSource.PlayOneShot(SingeltonBase<SoundManager>.Instance.buttonClickSound);
+	            SoundManager.Instance.gamePlayEffectsSource.PlayOneShot(SoundManager.Instance.buttonClickSound);
 	        }
 		}
 		else
 		{
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.UNLOCKMODES);
+			GameManager.Instance.ChangeState(GameManager.GameState.UNLOCKMODES);
 			UnlockModesEventListner.mode = Constants.GAME_MODE.KIDS;
 		}
     }
@@ -197,16 +197,16 @@ public class MainMenuEventListner : MonoBehaviour
 		{
         	Constants.GameMode = Constants.GAME_MODE.INVINCIBLE;
 		
-			SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:InvincibleMode");
+			GAManager.Instance.LogDesignEvent("MainMenu:InvincibleMode");
 			SingeltonBase<MenuManager>.Instance.SwitchNextMenu();
 	        if (UserPrefs.isSound)
 	        {
-	            SingeltonBase<SoundManager>.Instance.gamePlayEffectsSource.PlayOneShot(SingeltonBase<SoundManager>.Instance.buttonClickSound);
+	            SoundManager.Instance.gamePlayEffectsSource.PlayOneShot(SoundManager.Instance.buttonClickSound);
 	        }
 		}
 		else
 		{
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.UNLOCKMODES);
+			GameManager.Instance.ChangeState(GameManager.GameState.UNLOCKMODES);
 			UnlockModesEventListner.mode = Constants.GAME_MODE.INVINCIBLE;
 		}
     }
@@ -216,12 +216,12 @@ public class MainMenuEventListner : MonoBehaviour
 	public void onClickRestore()
 	{
 		if(!UserPrefs.isAllUnlocked)
-			SingeltonBase<GameManager>.Instance.Restore();		
+			GameManager.Instance.Restore();		
 	}
 	public void onClickUnlockAll()
 	{
 		if(!UserPrefs.isAllUnlocked)
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.UNLOCKALL);
+			GameManager.Instance.ChangeState(GameManager.GameState.UNLOCKALL);
 		
 	}
 	

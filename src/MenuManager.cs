@@ -25,7 +25,7 @@ public class MenuManager : MonoBehaviour
 			ShowMenu(currentMenu + 1);
 			return;
 		}
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.LOADING);
+		GameManager.Instance.ChangeState(GameManager.GameState.LOADING);
 		StartCoroutine(LoadScene(1));
 	}
 
@@ -40,7 +40,7 @@ public class MenuManager : MonoBehaviour
 		currentMenu = index;
 		for (int i = 0; i < menus.Length; i++)
 			menus[i].SetActive(i == index);
-		SingeltonBase<GameManager>.Instance.ChangeState(menuStates[index]);
+		GameManager.Instance.ChangeState(menuStates[index]);
 	}
 
 	/// <summary>

@@ -15,7 +15,7 @@ public class NewVehicleUnlockedListner : MonoBehaviour {
 	public void OnClickCross(){
 		// Restores the previous state before destroying the notice, so the caller resumes where it
 		// was.
-		SingeltonBase<GameManager>.Instance.ChangeState(SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+		GameManager.Instance.ChangeState(GameManager.Instance.GetPreviousGameState());
 		Destroy(this.gameObject);
 	}
 }

@@ -21,7 +21,7 @@ public class SoundManager : SingeltonBase<SoundManager>
 	/// </summary>
 	public void PlaySound()
 	{
-		switch (SingeltonBase<GameManager>.Instance.GetSoundState())
+		switch (GameManager.Instance.GetSoundState())
 		{
 			case GameManager.SoundState.MUTESOUND:
 				GetComponent<AudioSource>().Stop();

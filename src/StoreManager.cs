@@ -8,7 +8,7 @@ public class StoreManager : SingeltonBase<StoreManager>
 	public void PurchasePackage(string productId)
 	{
 		StorePurchase purchase = BillingStore.Purchase(productId);
-		SingeltonBase<GameManager>.Instance.PurchaseProductResult(productId, purchase.paid, false, purchase.data, purchase.signature, null);
+		GameManager.Instance.PurchaseProductResult(productId, purchase.paid, false, purchase.data, purchase.signature, null);
 	}
 
 	/// <summary>
@@ -17,6 +17,6 @@ public class StoreManager : SingeltonBase<StoreManager>
 	public void RestoreCompletedTransactions()
 	{
 		foreach (StorePurchase purchase in BillingStore.Restore())
-			SingeltonBase<GameManager>.Instance.PurchaseProductResult(purchase.productId, true, false, purchase.data, purchase.signature, null);
+			GameManager.Instance.PurchaseProductResult(purchase.productId, true, false, purchase.data, purchase.signature, null);
 	}
 }

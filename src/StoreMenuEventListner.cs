@@ -47,7 +47,7 @@ public class StoreMenuEventListner : MonoBehaviour {
 	{
 		Destroy(gameObject);
 		Resources.UnloadUnusedAssets();
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState());
 	}
 
 	
@@ -57,27 +57,27 @@ public class StoreMenuEventListner : MonoBehaviour {
     {
         // Package numbers run from the smallest pack to the largest, the reverse of
         // LevelBuyCoinListener's arrays.
-        SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.driving.academy.reloaded.5000coins");
+        GameManager.Instance.PurchasePackage("com.brilaro.driving.academy.reloaded.5000coins");
     }
 
     public void coinsPackage2Pressed()
     {
-		SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.driving.academy.reloaded.16000coins");
+		GameManager.Instance.PurchasePackage("com.brilaro.driving.academy.reloaded.16000coins");
     }
 
     public void coinsPackage3Pressed()
     {
-		SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.driving.academy.reloaded.30000coins");
+		GameManager.Instance.PurchasePackage("com.brilaro.driving.academy.reloaded.30000coins");
     }
 
 	public void bcoinsPackage4Pressed()
     {
-		SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.driving.academy.reloaded.66000coins");
+		GameManager.Instance.PurchasePackage("com.brilaro.driving.academy.reloaded.66000coins");
     }
 
     public void coinsPackage5Pressed()
     {
-		SingeltonBase<GameManager>.Instance.PurchasePackage("com.brilaro.driving.academy.reloaded.160000coins");
+		GameManager.Instance.PurchasePackage("com.brilaro.driving.academy.reloaded.160000coins");
     }
     #endregion
 		

@@ -61,7 +61,7 @@ public class WheelControllerGenericNew : MonoBehaviour
 	IEnumerator EndLevel(float delay, GameManager.SoundState sound, GameManager.GameState state)
 	{
 		yield return new WaitForSeconds(delay);
-		SingeltonBase<GameManager>.Instance.ChangeState(sound, state);
+		GameManager.Instance.ChangeState(sound, state);
 	}
 
 	public void addPhysics()

@@ -52,7 +52,7 @@ public abstract class GameTest : IDisposable
 		Host.Start();
 	}
 
-	protected static GameManager Game { get { return SingeltonBase<GameManager>.Instance; } }
+	protected static GameManager Game { get { return GameManager.Instance; } }
 	protected static GameManager.GameState State { get { return Game.GetCurrentGameState(); } }
 	protected static bool Shown(string name) { return GameObject.Find(name) != null; }
 	protected static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponentInChildren<T>(); }
