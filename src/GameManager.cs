@@ -3,9 +3,9 @@ using UnityEngine;
 
 public class GameManager : SingeltonBase<GameManager>
 {
-	GameManager.GameState previousGameState;
-	GameManager.GameState currentGameState;
-	GameManager.SoundState currentSoundState;
+	GameState previousGameState;
+	GameState currentGameState;
+	SoundState currentSoundState;
 	bool gameLaunch = true;
 
 	public enum GameState
@@ -299,7 +299,7 @@ public class GameManager : SingeltonBase<GameManager>
 					case GameState.LOCKEDLEVELUNLOCK:
 						UserPrefs.unlockLevelsArrays[UserPrefs.currentEpisode - 1]++;
 						UserPrefs.Save();
-						LevelSelectionMenuListnerNew[] lvls = GameObject.FindObjectsOfType<LevelSelectionMenuListnerNew>() as LevelSelectionMenuListnerNew[];
+						LevelSelectionMenuListnerNew[] lvls = GameObject.FindObjectsOfType<LevelSelectionMenuListnerNew>();
 						foreach(LevelSelectionMenuListnerNew lvl in lvls)
 						{
 							lvl.RefreshStatus();
@@ -311,12 +311,12 @@ public class GameManager : SingeltonBase<GameManager>
 						UserPrefs.Save();
 						break;
 					case GameState.LEVELOUTOFTIME:
-						GameObject hud1 = GameObject.FindGameObjectWithTag("Hud");
-						if(hud1)
+						GameObject hud = GameObject.FindGameObjectWithTag("Hud");
+						if(hud)
 						{
 
-							hud1.GetComponent<UIPanel>().alpha = 1;
-							hud1.GetComponent<HUDMenuEventListner>().count = 1;
+							hud.GetComponent<UIPanel>().alpha = 1;
+							hud.GetComponent<HUDMenuEventListner>().count = 1;
 							WheelControllerGenericNew.isLevelFinished = false;
 						}
 						
@@ -332,17 +332,17 @@ public class GameManager : SingeltonBase<GameManager>
 						UserPrefs.Save();
 						break;
 					case GameState.UNLOCKMODES:
-						if((Constants.GAME_MODE)UnlockModesEventListner.mode == Constants.GAME_MODE.FREE || UnlockModesEventListner.mode == Constants.GAME_MODE.KIDS)
+						if(UnlockModesEventListner.mode == Constants.GAME_MODE.FREE || UnlockModesEventListner.mode == Constants.GAME_MODE.KIDS)
 						{
 							UserPrefs.modesUnlockArray[1] = true;
 						}
 						
-						if((Constants.GAME_MODE)UnlockModesEventListner.mode == Constants.GAME_MODE.FUN)
+						if(UnlockModesEventListner.mode == Constants.GAME_MODE.FUN)
 						{
 							UserPrefs.modesUnlockArray[2] = true;
 						}
 						
-						if((Constants.GAME_MODE)UnlockModesEventListner.mode == Constants.GAME_MODE.INVINCIBLE)
+						if(UnlockModesEventListner.mode == Constants.GAME_MODE.INVINCIBLE)
 						{
 							UserPrefs.modesUnlockArray[3] = true;
 						}
@@ -370,11 +370,9 @@ public class GameManager : SingeltonBase<GameManager>
 		{
 			try 
 			{
-				DateTime siteDate = DateTime.Now;
-				DateTime dt;
-				long temp = Convert.ToInt64 ( UserPrefs.adLastTime );
-				dt = DateTime.FromBinary ( temp );
-				TimeSpan difference = siteDate.Subtract ( dt );
+				DateTime now = DateTime.Now;
+				DateTime lastAdTime = DateTime.FromBinary ( Convert.ToInt64 ( UserPrefs.adLastTime ) );
+				TimeSpan difference = now.Subtract ( lastAdTime );
 				
 				print("Difference: "+difference + "Minuts: "+difference.Minutes);
 				
