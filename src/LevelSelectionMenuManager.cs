@@ -15,7 +15,7 @@ public class LevelSelectionMenuManager : MonoBehaviour
 	{
 		// The button hides only when the first entry is exactly 24. Any other value, including one
 		// past 24, leaves it showing.
-		if(UserPrefs.unlockLevelsArrays[0] == 24)
+		if(UserPrefs.unlockLevelsArrays[0] == UserPrefs.levelsPerEpisode)
 			unlockAllBtn.SetActive(false);
 		
 		// The stored value counts from 1, so subtracting one gives a zero-based level index.
@@ -60,7 +60,7 @@ public class LevelSelectionMenuManager : MonoBehaviour
 		panels[currentPanel].SetActive(false);
 		// The index wraps from the first panel to the last. The new panel is reset to the origin
 		// so MoveFrom slides it in from -700 back to its resting place.
-		currentPanel = (currentPanel == 0)? currentPanel = panels.Length-1 : currentPanel -1;
+		currentPanel = (currentPanel == 0)? panels.Length-1 : currentPanel -1;
 		panels[currentPanel].SetActive(true);
 		panels[currentPanel].transform.localPosition = new Vector3(0,0,0);
 		iTween.MoveFrom(panels[currentPanel], iTween.Hash("x", -700, "time", 1.3f, "isLocal", true, "easeType", iTween.EaseType.easeOutCubic));
@@ -69,7 +69,7 @@ public class LevelSelectionMenuManager : MonoBehaviour
 	{
 		panels[currentPanel].SetActive(false);
 		// The index wraps from the last panel to the first. The panel then slides in from +700.
-		currentPanel = (currentPanel == panels.Length-1)? currentPanel = 0 : currentPanel +1;
+		currentPanel = (currentPanel == panels.Length-1)? 0 : currentPanel +1;
 		panels[currentPanel].SetActive(true);
 		panels[currentPanel].transform.localPosition = new Vector3(0,0,0);	
 		iTween.MoveFrom(panels[currentPanel], iTween.Hash("x", 700, "time", 1.3f, "isLocal", true, "easeType", iTween.EaseType.easeOutCubic));	
