@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using State_ = GameManager.GameState;
 
-/// <summary>Jobs 7-12: loading, the driving HUD, level complete, the enjoy prompt, unlock pop-ups.</summary>
+/// <summary>Loading, the driving HUD, level complete, the enjoy prompt, unlock pop-ups.</summary>
 public class LevelTests : GameTest
 {
 	static WheelControllerGenericNew.CarStatus Car { get { return WheelControllerGenericNew.curStatus; } }

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using State_ = GameManager.GameState;
 
-/// <summary>Jobs 1-4: launch, main menu and modes, level selection, settings.</summary>
+/// <summary>Launch, main menu and modes, level selection, settings.</summary>
 public class MenuTests : GameTest
 {
 	[Fact]

@@ -3,7 +3,7 @@ using Xunit;
 using Sound = GameManager.SoundState;
 using State_ = GameManager.GameState;
 
-/// <summary>Jobs 15-16: sounds, and progress kept through a restart.</summary>
+/// <summary>Sounds, and progress kept through a restart.</summary>
 public class SoundAndSaveTests : GameTest
 {
 	static readonly (Sound, string)[] clips =

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using State_ = GameManager.GameState;
 
-/// <summary>Jobs 5, 6, 13, 14: store and purchases, out of coins, rewarded videos, interstitials.</summary>
+/// <summary>Store and purchases, out of coins, rewarded videos, interstitials.</summary>
 public class StoreTests : GameTest
 {
 	[Fact]
